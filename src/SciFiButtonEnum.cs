@@ -1,0 +1,5 @@
+public enum SciFiButtonEnum {
+	HOLE,
+	R2D2,
+	TROLL,
+}
