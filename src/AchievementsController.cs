@@ -17,6 +17,7 @@ public class AchievementsController : SingletonSolid<AchievementsController>
         base.InternalAwake ();
         foreach (var a in Achievements)
         {
+            a.GetID();
             a.Load();
         }
     }

@@ -1,4 +1,5 @@
 using UnityEngine;
+using Chick;
 
 public class Besess : ShootableObject
 {

@@ -115,8 +115,8 @@ public class EndRoundGameUI : MonoBehaviour
             // uses its own copy.
             Singleton<Chick.Player>.Instance.ScoreBonus = final;
             Singleton<Chick.Player>.Instance.ScoreCalculated = true;
-            // Any level other than Horror is saved as Forest.
-            Singleton<ProgressSaveLoad>.Instance.OnRoundEnd(Singleton<GameController>.Instance.LevelName == LoadingMenu.LevelNames.Horror ? LoadingMenu.LevelNames.Horror : LoadingMenu.LevelNames.Forest);
+            // Stages alternate: after Horror comes SciFi, after any other level Horror.
+            Singleton<ProgressSaveLoad>.Instance.OnRoundEnd(Singleton<GameController>.Instance.LevelName == LoadingMenu.LevelNames.Horror ? LoadingMenu.LevelNames.SciFi : LoadingMenu.LevelNames.Horror);
 
             UnityEngine.Analytics.Analytics.CustomEvent("roundEnd", new System.Collections.Generic.Dictionary<string, object>
             {

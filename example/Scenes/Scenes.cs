@@ -1,0 +1,13 @@
+using UnityEngine;
+
+namespace Example
+{
+    /// <summary>Registers a builder for each scene of the game under the name it is loaded by.</summary>
+    public static class Scenes
+    {
+        public static void Register()
+        {
+            Engine.RegisterScene("Splash", SplashScene.Build);
+        }
+    }
+}
