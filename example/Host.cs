@@ -154,23 +154,22 @@ namespace Example
             Engine.Step(FrameTime);
         }
 
-        /// <summary>Taps the screen point of a live target of that name (its collider's centre).</summary>
+        /// <summary>Taps the screen point (its collider's centre) of a live target of that name, one on screen first.</summary>
         public static void Shoot(string name)
         {
-            GameObject go = FindAll(name).FirstOrDefault(g => g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled) ?? Require(name);
-            if (go == null || Camera.main == null)
+            if (Camera.main == null || Require(name) == null)
             {
                 return;
             }
-            Collider2D collider = go.GetComponent<Collider2D>();
-            Vector3 world = go.transform.position + (collider != null ? (Vector3)collider.offset : Vector3.zero);
-            Vector3 screen = Camera.main.WorldToScreenPoint(world);
-            if (screen.x < 0 || screen.x > Screen.width || screen.y < 0 || screen.y > Screen.height)
+            Vector3[] points = FindAll(name).Where(g => g.GetComponent<Collider2D>() != null && g.GetComponent<Collider2D>().enabled)
+                .Select(g => Camera.main.WorldToScreenPoint(g.transform.position + (Vector3)g.GetComponent<Collider2D>().offset)).ToArray();
+            Vector3[] visible = points.Where(p => p.x >= 0 && p.x <= Screen.width && p.y >= 0 && p.y <= Screen.height).ToArray();
+            if (visible.Length == 0)
             {
-                Engine.Output("[Host] " + name + " is off screen");
+                Engine.Output("[Host] no live " + name + " on screen");
                 return;
             }
-            Tap(screen.x, screen.y);
+            Tap(visible[0].x, visible[0].y);
         }
 
         /// <summary>One finger drags dx pixels across the middle of the screen over a few frames.</summary>

@@ -8,6 +8,9 @@ namespace Example
         public static void Register()
         {
             Engine.RegisterScene("Splash", SplashScene.Build);
+            Engine.RegisterScene("Menu", MenuScene.Build);
+            Engine.RegisterScene("SciFi", SciFiScene.Build);
+            Engine.RegisterScene("Horror", HorrorScene.Build);
         }
     }
 }

@@ -468,7 +468,7 @@ namespace UnityEngine
                 }
                 g.IsDestroyed = true;
                 Objects.Remove(g);
-                Invokes.RemoveAll(i => i.owner.Owner == g);
+                Invokes.RemoveAll(i => ReferenceEquals(i.owner.Owner, g));
             }
             Transform parent = go.transform.parent;
             if (parent != null)
