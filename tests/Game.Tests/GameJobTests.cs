@@ -22,56 +22,6 @@ namespace Game.Tests
         /// <summary>A number as the game shows it: thousands apart, and blank for 0.</summary>
         private static string N(int n) => n.ToString("### ###");
 
-        /// <summary>Splash, Play, the level's tape and the loading screen, up to the level's first frame.</summary>
-        private void NewGame(string tape = "Lvl1Button", bool offline = false, params string[] first)
-        {
-            Start(offline);
-            Play("wait 4");
-            Play(first);
-            Play("click PlayButton", "wait 2", "click " + tape);
-            WaitFor(() => Engine.SceneName != "Menu");
-        }
-
-        private static void WaitFor(Func<bool> done, float seconds = 15)
-        {
-            for (int i = 0; i < seconds * 30 && !done(); i++)
-            {
-                Host.Wait(Host.FrameTime);
-            }
-            Assert.True(done());
-        }
-
-        private void Shows(params string[] texts)
-        {
-            string screen = Screen();
-            foreach (string text in texts)
-            {
-                Assert.Contains(text, screen);
-            }
-        }
-
-        private static bool OnScreen(GameObject go, float margin = 60)
-        {
-            Vector3 at = Camera.main.WorldToScreenPoint(go.transform.position);
-            return at.x > margin && at.x < UnityEngine.Screen.width - margin && at.y > 0 && at.y < UnityEngine.Screen.height;
-        }
-
-        /// <summary>Taps live targets of these names that are on screen, as a player taps what they see, until done.</summary>
-        private static void Hunt(Func<bool> done, params string[] names)
-        {
-            for (int i = 0; i < 90 * 30 && !done(); i++)
-            {
-                GameObject target = names.SelectMany(Host.FindAll).FirstOrDefault(g => g.GetComponent<Collider2D>().enabled && OnScreen(g));
-                if (target == null)
-                {
-                    Host.Wait(Host.FrameTime);
-                    continue;
-                }
-                Vector3 at = Camera.main.WorldToScreenPoint(target.transform.position);
-                Host.Tap(at.x, at.y);
-            }
-        }
-
         /// <summary>The round played out with 50 points scored: 100 s, then the ad offer when one can be had.</summary>
         private void TimeOut(bool offline = false)
         {

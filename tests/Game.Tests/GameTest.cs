@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -34,6 +35,56 @@ namespace Game.Tests
             foreach (string command in commands)
             {
                 Host.Execute(command);
+            }
+        }
+
+        /// <summary>Splash, Play, the level's tape and the loading screen, up to the level's first frame.</summary>
+        protected void NewGame(string tape = "Lvl1Button", bool offline = false, params string[] first)
+        {
+            Start(offline);
+            Play("wait 4");
+            Play(first);
+            Play("click PlayButton", "wait 2", "click " + tape);
+            WaitFor(() => Engine.SceneName != "Menu");
+        }
+
+        protected static void WaitFor(Func<bool> done, float seconds = 15)
+        {
+            for (int i = 0; i < seconds * 30 && !done(); i++)
+            {
+                Host.Wait(Host.FrameTime);
+            }
+            Assert.True(done());
+        }
+
+        protected void Shows(params string[] texts)
+        {
+            string screen = Screen();
+            foreach (string text in texts)
+            {
+                Assert.Contains(text, screen);
+            }
+        }
+
+        protected static bool OnScreen(GameObject go, float margin = 60)
+        {
+            Vector3 at = Camera.main.WorldToScreenPoint(go.transform.position);
+            return at.x > margin && at.x < UnityEngine.Screen.width - margin && at.y > 0 && at.y < UnityEngine.Screen.height;
+        }
+
+        /// <summary>Taps live targets of these names that are on screen, as a player taps what they see, until done.</summary>
+        protected static void Hunt(Func<bool> done, params string[] names)
+        {
+            for (int i = 0; i < 90 * 30 && !done(); i++)
+            {
+                GameObject target = names.SelectMany(Host.FindAll).FirstOrDefault(g => g.GetComponent<Collider2D>().enabled && OnScreen(g));
+                if (target == null)
+                {
+                    Host.Wait(Host.FrameTime);
+                    continue;
+                }
+                Vector3 at = Camera.main.WorldToScreenPoint(target.transform.position);
+                Host.Tap(at.x, at.y);
             }
         }
 
