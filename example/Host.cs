@@ -232,11 +232,11 @@ namespace Example
             animator.Play(state, 0, 0f);
         }
 
-        /// <summary>The scene's name, then every active UILabel and UISprite, in creation order.</summary>
+        /// <summary>The scene's name, then every shown UILabel and UISprite, in creation order.</summary>
         public static string Print()
         {
             StringBuilder text = new StringBuilder("scene " + Engine.SceneName);
-            foreach (UIWidget widget in UnityEngine.Object.FindObjectsOfType<UIWidget>())
+            foreach (UIWidget widget in UnityEngine.Object.FindObjectsOfType<UIWidget>().Where(w => w.enabled))
             {
                 if (widget is UILabel label)
                 {

@@ -7,14 +7,15 @@ namespace Example
 {
     /// <summary>
     /// What a level's set pieces are handed: the world (everything under it is inside the level's
-    /// HierarchyBounds, which the camera and the chickens keep to), the player, the main camera, and
-    /// the stateful targets StageController saves and restores, in this order.
+    /// HierarchyBounds, which the camera and the chickens keep to), the player, the main camera, the
+    /// HUD, and the stateful targets StageController saves and restores, in this order.
     /// </summary>
     public class Level
     {
         public GameObject World;
         public Player Player;
         public Camera Camera;
+        public GUIBehavior Hud;
         public StageController Stage;
         public List<ShootableObject> Targets = new List<ShootableObject>();
     }
@@ -37,7 +38,7 @@ namespace Example
             Managers.Build();
             Obj("GameController").AddComponent<GameController>();
             Level level = new Level { Player = Player(), Stage = Obj("StageController").AddComponent<StageController>() };
-            Hud();
+            level.Hud = Hud();
             level.World = Obj(name + "World");
             HierarchyBounds bounds = level.World.AddComponent<HierarchyBounds>();
             SpriteRenderer backdrop = Renderer(Obj("Backdrop", level.World, Width / 2, (Bottom + Top) / 2), name + "_backdrop", Width, Top - Bottom, "Background");

@@ -11,6 +11,7 @@ namespace Example
             Engine.RegisterScene("Menu", MenuScene.Build);
             Engine.RegisterScene("SciFi", SciFiScene.Build);
             Engine.RegisterScene("Horror", HorrorScene.Build);
+            Engine.RegisterScene("Tut", TutScene.Build);
         }
     }
 }
