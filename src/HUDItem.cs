@@ -59,7 +59,7 @@ public class HUDItem:HUDBase
 									 - verticalItem.marginBottom - marginTop;
 					
 					bottomTarget = verticalItem.transform.localPosition.y
-							 + (-Mathf.Abs (verticalItem.GetComponent<Renderer>().bounds.center.y 
+							 + (Mathf.Abs (verticalItem.GetComponent<Renderer>().bounds.center.y 
 							+ verticalItem.GetComponent<Renderer>().bounds.extents.y - verticalItem.transform.position.y))
 									 + verticalItem.marginTop + marginBottom;
 				}

@@ -5,6 +5,21 @@ namespace Example
     {
         static partial void AddPieces(Level level)
         {
+            LevelExtras.HudLayout(level);
+            LevelExtras.Viewport(level);
+            LevelExtras.Searchlight(level);
+            HorrorMotel.Clock(level);
+            HorrorMotel.Shower(level);
+            HorrorMotel.Saw(level);
+            HorrorMotel.Vampire(level);
+            HorrorMotel.Freddy(level);
+            HorrorMotel.Graveyard(level);
+            HorrorCastle.GarlicAndDracula(level);
+            HorrorCastle.FrankensteinAndLightning(level);
+            HorrorCastle.Exorcist(level);
+            HorrorCastle.Candles(level);
+            HorrorCastle.SkeletonOnRopes(level);
+            HorrorCastle.ScreamAndPhoneLady(level);
         }
     }
 }

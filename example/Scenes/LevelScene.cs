@@ -45,6 +45,9 @@ namespace Example
             backdrop.gameObject.tag = "Background";
             backdrop.gameObject.AddComponent<BoxCollider2D>().size = backdrop.size;
             level.Camera = Camera(bounds, Width / 2, CameraY, Layer(level.World, name + "Far", 1600, 1), Layer(level.World, name + "Near", 800, 2));
+            // The player follows the camera: the black chick rises at the player's x, in view.
+            level.Player.transform.parent = level.Camera.transform;
+            level.Player.transform.localPosition = Vector3.zero;
             return level;
         }
 
