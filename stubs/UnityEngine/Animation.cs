@@ -40,12 +40,6 @@ namespace UnityEngine
             _ints[name] = value;
         }
 
-        public int GetInteger(string name)
-        {
-            int value;
-            return _ints.TryGetValue(name, out value) ? value : 0;
-        }
-
         public void Play(string stateName, int layer = -1, float normalizedTime = 0f)
         {
             Play(StringToHash(stateName), layer, normalizedTime);

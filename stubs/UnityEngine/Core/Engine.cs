@@ -45,11 +45,6 @@ namespace UnityEngine
             Builders[name] = builder;
         }
 
-        public static bool HasScene(string name)
-        {
-            return Builders.ContainsKey(name);
-        }
-
         /// <summary>Loads a scene at once: what the host does to start the game.</summary>
         public static void LoadScene(string name)
         {

@@ -67,12 +67,6 @@ namespace UnityEngine
             return scale == 0 ? value : value / scale;
         }
 
-        public Quaternion localRotation
-        {
-            get { return rotation; }
-            set { rotation = value; }
-        }
-
         public Vector3 eulerAngles
         {
             get { return rotation.eulerAngles; }
@@ -111,11 +105,6 @@ namespace UnityEngine
             {
                 Engine.HierarchyActivationChanged(Owner, !wasActive);
             }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return _parent == null ? 0 : _parent.Children.IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)
