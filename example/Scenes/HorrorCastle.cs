@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using static Example.SceneKit;
 
@@ -153,16 +152,7 @@ namespace Example
 
         private static SpriteRenderer Art(GameObject go, float width, float height)
         {
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
-            renderer.sprite = Picture(go.name.ToLower(), width, height);
-            renderer.size = new Vector2(width, height);
-            renderer.sortingLayerName = "Characters";
-            return renderer;
-        }
-
-        private static void Animate(GameObject go, params string[] states)
-        {
-            go.AddComponent<Animator>().States = new List<string>(states);
+            return Renderer(go, go.name.ToLower(), width, height, "Characters");
         }
     }
 }

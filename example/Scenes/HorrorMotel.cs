@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using static Example.SceneKit;
 
@@ -24,18 +23,18 @@ namespace Example
         public static void Shower(Level level)
         {
             Target<ShowerChicken>(level, "ShowerChicken", 5150, -200, 140, 200, "Characters", HitObjectEnum.OTHERCHICKS,
-                States("shower_chicken_idle", "shower_chicken_idle2", "shower_chicken_die"), 50, 20);
+                new[] { "shower_chicken_idle", "shower_chicken_idle2", "shower_chicken_die" }, 50, 20);
             Target<ShowerKiller>(level, "ShowerKiller", 5340, -200, 140, 220, "Characters", HitObjectEnum.OTHERCHICKS,
-                States("shower_killer_idle", "shower_killer_banana_stab", "shower_killer_idle2", "shower_killer_die"), 50, 100);
+                new[] { "shower_killer_idle", "shower_killer_banana_stab", "shower_killer_idle2", "shower_killer_die" }, 50, 100);
         }
 
         /// <summary>40: the saw chicken (ketchup at tier 0, then the kill at tier 1) and the lame one (tier 1 once the saw chicken is dead).</summary>
         public static void Saw(Level level)
         {
             SawChicken saw = Target<SawChicken>(level, "SawChicken", 5700, -200, 140, 160, "Characters", HitObjectEnum.OTHERCHICKS,
-                States("saw_chicken_idle", "saw_chicken_ketchup", "saw_chicken_die"), 20, 60);
+                new[] { "saw_chicken_idle", "saw_chicken_ketchup", "saw_chicken_die" }, 20, 60);
             Target<SawChickenLame>(level, "SawChickenLame", 5860, -230, 120, 120, "Characters", HitObjectEnum.OTHERCHICKS,
-                States("saw_chicken_lame_idle", "saw_chicken_lame_die"), 20, 50).MainChicken = saw;
+                new[] { "saw_chicken_lame_idle", "saw_chicken_lame_die" }, 20, 50).MainChicken = saw;
         }
 
         /// <summary>
@@ -45,17 +44,17 @@ namespace Example
         public static void Vampire(Level level)
         {
             VampireBack back = Target<VampireBack>(level, "VampireBack", 6080, -200, 140, 220, "Characters", HitObjectEnum.VAMPIRE,
-                States("vampire_back_idle", "vampire_back_die"), 25);
+                new[] { "vampire_back_idle", "vampire_back_die" }, 25);
             back.Mirror = Target<MirrorChickens>(level, "MirrorChickens", 6300, -180, 200, 240, "Middleground", HitObjectEnum.GLASS, null, 30).gameObject;
             back.VampireFront = Target<VampireFront>(level, "VampireFront", 6520, -200, 140, 220, "Characters", HitObjectEnum.VAMPIRE,
-                States("vampire_front_idle", "vampire_front_mirror", "vampire_front_die"), 25, 75).gameObject;
+                new[] { "vampire_front_idle", "vampire_front_mirror", "vampire_front_die" }, 25, 75).gameObject;
         }
 
         /// <summary>42: Freddy: three hits on his paper (while he shows it) kill him at tier 1; any other hit at tier 0.</summary>
         public static void Freddy(Level level)
         {
             Target<Freddy>(level, "Freddy", 6760, -200, 160, 240, "Characters", HitObjectEnum.OTHERCHICKS,
-                States("freddy_idle", "freddy_showing_paper", "freddy_showing_paper reverse", "freddy_die"), 20, 150);
+                new[] { "freddy_idle", "freddy_showing_paper", "freddy_showing_paper reverse", "freddy_die" }, 20, 150);
         }
 
         /// <summary>
@@ -69,7 +68,7 @@ namespace Example
             {
                 Target<Grave>(level, "Grave" + (i + 1), 6960 + i * 180, -280, 120, 100, "Middleground", HitObjectEnum.GRAVE, null, 30);
                 chicks[i] = Target<HatTrickChick>(level, "HatTrickChick" + (i + 1), 6960 + i * 180, -150, 80, 100, "Characters", HitObjectEnum.OTHERCHICKS,
-                    States("hat_trick_chick_idle", "hat_trick_chick_hide", "hat_trick_chick_die"), 40);
+                    new[] { "hat_trick_chick_idle", "hat_trick_chick_hide", "hat_trick_chick_die" }, 40);
             }
             for (int i = 0; i < 3; i++)
             {
@@ -79,28 +78,19 @@ namespace Example
             for (int i = 0; i < 2; i++)
             {
                 Target<DodgeShootableObject>(level, "Dodger" + (i + 1), 7490 + i * 120, -200, 100, 160, "Characters", HitObjectEnum.OTHERCHICKS,
-                    States("dodger_idle", "dodger_dodge", "dodger_die"), 60).Invincible = true;
+                    new[] { "dodger_idle", "dodger_dodge", "dodger_die" }, 60).Invincible = true;
             }
-        }
-
-        private static List<string> States(params string[] names)
-        {
-            return new List<string>(names);
         }
 
         /// <summary>A stateful target under the world: its picture, collider, animator (given states), type and points.</summary>
         private static T Target<T>(Level level, string name, float x, float y, float width, float height, string layer, HitObjectEnum type,
-            List<string> states, params int[] points) where T : ShootableObject
+            string[] states, params int[] points) where T : ShootableObject
         {
             GameObject go = Obj(name, level.World, x, y);
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
-            renderer.sprite = Picture(name.ToLower(), width, height);
-            renderer.size = new Vector2(width, height);
-            renderer.sortingLayerName = layer;
-            go.AddComponent<BoxCollider2D>().size = renderer.size;
+            go.AddComponent<BoxCollider2D>().size = Renderer(go, name.ToLower(), width, height, layer).size;
             if (states != null)
             {
-                go.AddComponent<Animator>().States = states;
+                Animate(go, states);
             }
             T target = go.AddComponent<T>().SetField("_type", type);
             target.Points = points;

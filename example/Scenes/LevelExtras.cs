@@ -68,13 +68,5 @@ namespace Example
             Renderer(go, "searchlight", 60, 400).sortingLayerName = "Background";
             go.AddComponent<LightRotator>().Speed = 2;
         }
-
-        private static SpriteRenderer Renderer(GameObject go, string picture, float width, float height)
-        {
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
-            renderer.sprite = Picture(picture, width, height);
-            renderer.size = new Vector2(width, height);
-            return renderer;
-        }
     }
 }

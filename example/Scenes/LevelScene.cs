@@ -78,7 +78,7 @@ namespace Example
         {
             GameObject spawner = Obj(name + "Spawner", null, Width / 2, y);
             GameObject chicken = Inactive(Obj(name, spawner));
-            chicken.AddComponent<Animator>().States = new List<string> { "run", "look", "die" };
+            Animate(chicken, "run", "look", "die");
             chicken.AddComponent<BoxCollider2D>().size = Renderer(chicken, name.ToLower(), 120, 120, "Characters").size;
             ChickenSpawn spawn = chicken.AddComponent<ChickenSpawn>().SetField("_type", type);
             spawn.points = points;
@@ -257,15 +257,6 @@ namespace Example
             GameObject layer = Obj(name, world);
             Renderer(Obj(name + "Art", layer, (Width - maxMove) / 2, CameraY), name.ToLower(), Width - maxMove, 800, "Background").sortingOrder = order;
             return new ParallaxBackground { background = layer, maxMove = maxMove };
-        }
-
-        private static SpriteRenderer Renderer(GameObject go, string picture, float width, float height, string layer)
-        {
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
-            renderer.sprite = Picture(picture, width, height);
-            renderer.size = new Vector2(width, height);
-            renderer.sortingLayerName = layer;
-            return renderer;
         }
     }
 }

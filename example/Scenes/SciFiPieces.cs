@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using static Example.SceneKit;
 
@@ -184,23 +183,6 @@ namespace Example
             T target = go.AddComponent<T>().SetField("_type", type);
             target.Points = points;
             return target;
-        }
-
-        static Animator Animate(GameObject go, params string[] states)
-        {
-            Animator animator = go.AddComponent<Animator>();
-            animator.States = new List<string>(states);
-            return animator;
-        }
-
-        static SpriteRenderer Renderer(GameObject go, string picture, float width, float height, string layer, int order = 0)
-        {
-            SpriteRenderer renderer = go.AddComponent<SpriteRenderer>();
-            renderer.sprite = Picture(picture, width, height);
-            renderer.size = new Vector2(width, height);
-            renderer.sortingLayerName = layer;
-            renderer.sortingOrder = order;
-            return renderer;
         }
     }
 }
