@@ -139,10 +139,12 @@ public class EndRoundGameUI : MonoBehaviour
 
     private IEnumerator EndGameDelayAnaimation()
     {
-        // Waits for the panel tween before the sound and the high-score and end tweens.
+        // The record is read before GameEnd raises it, then the panel tween is waited for before
+        // the sound and the high-score and end tweens.
+        var record = Singleton<HighscoresManager>.Instance.PlayerHighscore;
         yield return new WaitForSeconds(.6f);
         _audioSource.PlayManagedSound(EndGameClips[1]);
-        if (Singleton<HighscoresManager>.Instance.PlayerHighscore < Singleton<Chick.Player>.Instance.Score)
+        if (record < Singleton<Chick.Player>.Instance.Score)
             HighScoreTween.EnableAndPlay();
         EndGameTween.EnableAndPlay();
     }

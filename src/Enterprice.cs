@@ -29,6 +29,7 @@ public class Enterprice : ChickenSpawn
 		base.OnEnable();
 
 		_time = 0f;
+		isAlive = true;
 	}
 
 	public override void Update() 

@@ -91,6 +91,12 @@ public class Player : SerializableSingleton<Player>, IStateSerializable
             {
                 _layerOrder[layer.id] = layer.value;
             }
+
+            // The HUD builds the ammo bar full; a continued game hides the bullets it doesn't hold.
+            for (int i = magazine; i < 8; i++)
+            {
+                Singleton<GUIBehavior>.Instance.Shot(i);
+            }
 		}
 
         public override void OnEnable()

@@ -198,8 +198,15 @@ namespace Game.Tests
             TimeOut(offline: true);
             Assert.True(Game.Paused);
             ShowsGameOver("1m 40s", "100%");
-            Play("wait 2", "click GamePlayAgain", "wait 8", "click CloseButton");
+            Play("wait 1");
+            Assert.NotNull(Host.Find("NewHighScore"));
+            Play("wait 1", "click GamePlayAgain", "wait 8", "click CloseButton");
             WaitFor(() => Host.Find("Lvl1Button") != null);
+            Play("wait 2", "click Lvl1Button");
+            WaitFor(() => Engine.SceneName != "Menu");
+            Play("wait 104");
+            Assert.NotNull(Host.Find("GameOverStamp"));
+            Assert.Null(Host.Find("NewHighScore"));
         }
 
         [Fact]
@@ -238,6 +245,7 @@ namespace Game.Tests
             Assert.Null(Host.Find("Roll5") ?? Host.Find("Roll4"));
             Assert.NotNull(Host.Find("Roll6"));
             Assert.Equal((left, 110, 4, 4), (Game.RoundTimeLeft, Shooter.Score, Shooter.ShotsTotalRound, Shooter.Magazine));
+            Assert.Equal(4, Enumerable.Range(1, 8).Count(i => Host.Find("Bullet" + i) != null));
             Assert.Equal((1, 18, 30), (Left(0), Left(1), Left(2)));
         }
 

@@ -114,6 +114,13 @@ namespace Game.Tests
             Play("wait 0.1");
             Assert.False(ship.activeSelf);
             Assert.Equal(score + 50, Score);
+            WaitFor(() => ship.activeSelf, 20);
+            float y = ship.transform.position.y;
+            Play("wait 0.5");
+            Assert.InRange(ship.transform.position.y, y - 40, y + 40);
+            ShootClear("Enterprice");
+            Play("wait 0.1");
+            Assert.Equal(score + 100, Score);
         }
 
         [Fact]
