@@ -143,11 +143,7 @@ namespace Example
         /// <summary>A shootable part under the world: its picture, collider and points.</summary>
         private static T Part<T>(Level level, string name, float x, float y, float width, float height, params int[] points) where T : ShootableObject
         {
-            GameObject go = Obj(name, level.World, x, y);
-            go.AddComponent<BoxCollider2D>().size = Art(go, width, height).size;
-            T part = go.AddComponent<T>();
-            part.Points = points;
-            return part;
+            return LevelScene.Target<T>(LevelScene.Prop(name, level.World, x, y, width, height, "Characters"), HitObjectEnum.OTHERTOTALLY, points);
         }
 
         private static SpriteRenderer Art(GameObject go, float width, float height)

@@ -86,14 +86,12 @@ namespace Example
         private static T Target<T>(Level level, string name, float x, float y, float width, float height, string layer, HitObjectEnum type,
             string[] states, params int[] points) where T : ShootableObject
         {
-            GameObject go = Obj(name, level.World, x, y);
-            go.AddComponent<BoxCollider2D>().size = Renderer(go, name.ToLower(), width, height, layer).size;
+            GameObject go = LevelScene.Prop(name, level.World, x, y, width, height, layer);
             if (states != null)
             {
                 Animate(go, states);
             }
-            T target = go.AddComponent<T>().SetField("_type", type);
-            target.Points = points;
+            T target = LevelScene.Target<T>(go, type, points);
             level.Targets.Add(target);
             return target;
         }

@@ -64,6 +64,22 @@ namespace Example
             }
         }
 
+        /// <summary>A shootable part under the parent: its placeholder picture on the layer, with a box collider of its size.</summary>
+        public static GameObject Prop(string name, GameObject parent, float x, float y, float width, float height, string layer, int order = 0)
+        {
+            GameObject go = Obj(name, parent, x, y);
+            go.AddComponent<BoxCollider2D>().size = Renderer(go, name.ToLower(), width, height, layer, order).size;
+            return go;
+        }
+
+        /// <summary>The part's target script, with its hit type and points tiers.</summary>
+        public static T Target<T>(GameObject go, HitObjectEnum type, params int[] points) where T : ShootableObject
+        {
+            T target = go.AddComponent<T>().SetField("_type", type);
+            target.Points = points;
+            return target;
+        }
+
         /// <summary>After the set pieces: StageController saves the targets in this order.</summary>
         public static void End(Level level)
         {
@@ -143,9 +159,9 @@ namespace Example
             {
                 Sprite("Bullet" + i, gui.AmmoBar, "bullet");
             }
-            gui.Mission1 = Mission(hud, 1);
-            gui.Mission2 = Mission(hud, 2);
-            gui.Mission3 = Mission(hud, 3);
+            gui.Mission1 = Mission("Mission1", hud).gameObject;
+            gui.Mission2 = Mission("Mission2", hud).gameObject;
+            gui.Mission3 = Mission("Mission3", hud).gameObject;
 
             GameObject clip = Obj("Clip", Obj("ClipPanel", hud));
             gui.Clip = clip;
@@ -187,7 +203,7 @@ namespace Example
             ui.FadeObject = Sprite("Fade", end, "black").gameObject;
             Held(ui.FadeObject.AddComponent<TweenAlpha>()).from = 0;
             ui.FrameObject = Obj("Frame", end);
-            Held(ui.FrameObject.AddComponent<TweenScale>()).from = Vector3.zero;
+            ScaleIn(ui.FrameObject);
 
             ui.RoundOverObject = Obj("RoundOverObject", ui.FrameObject);
             ui.RoundLabels = Labels(ui.RoundOverObject, "RoundLevel", "RoundLevelBonus", "RoundTime", "RoundTimeBonus", "RoundAccuracy", "RoundAccuracyBonus", "RoundTotal", "RoundScore");
@@ -205,13 +221,6 @@ namespace Example
             return gui;
         }
 
-        private static GameObject Mission(GameObject hud, int n)
-        {
-            UISprite icon = Sprite("Mission" + n, hud);
-            Label("Mission" + n + "Count", icon.gameObject);
-            return icon.gameObject;
-        }
-
         private static UILabel[] Labels(GameObject parent, params string[] names)
         {
             UILabel[] labels = new UILabel[names.Length];
@@ -222,19 +231,10 @@ namespace Example
             return labels;
         }
 
-        /// <summary>A tween the script plays itself: it waits, disabled, until then.</summary>
-        private static T Held<T>(T tween) where T : UITweener
-        {
-            tween.enabled = false;
-            return tween;
-        }
-
         /// <summary>A sprite that scales in when the panel shows it (EnableAndPlay).</summary>
         private static TweenScale Stamp(GameObject parent, string name)
         {
-            TweenScale stamp = Held(Inactive(Sprite(name, parent, name.ToLower()).gameObject).AddComponent<TweenScale>());
-            stamp.from = Vector3.zero;
-            return stamp;
+            return ScaleIn(Inactive(Sprite(name, parent, name.ToLower()).gameObject));
         }
 
         /// <summary>The main camera: one world unit a pixel; a drag pans it within the bounds.</summary>

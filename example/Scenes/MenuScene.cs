@@ -36,7 +36,7 @@ namespace Example
             main.PiratesButton = Wire(Button("PiratesButton", mainObject, "ButtonMoreGames"), main, "OnMoreClick");
             main.SavePopUp = Inactive(Obj("SavePopUp", mainObject));
             GameObject popUpWindow = Obj("PopUpWindow", main.SavePopUp);
-            ScaleIn(popUpWindow);
+            ScaleIn(popUpWindow).duration = 0.3f;
             main.YesButton = Wire(Button("YesButton", popUpWindow, "ButtonYes"), main, "OnYesClick");
             main.NoButton = Wire(Button("NoButton", popUpWindow, "ButtonNo"), main, "OnNoClick");
 
@@ -58,12 +58,12 @@ namespace Example
             loading.ProgressBar = Sprite("ProgressBar", loadingObject, "ProgressBar").gameObject;
             loading.TipTrans = Label("TipLabel", loadingObject).gameObject;
             GameObject missions = Obj("Missions", loadingObject);
-            ScaleIn(missions);
+            ScaleIn(missions).duration = 0.3f;
             loading.Mission1 = Mission("Mission1", missions);
             loading.Mission2 = Mission("Mission2", missions);
             loading.Mission3 = Mission("Mission3", missions);
             GameObject scorePanel = Obj("ScorePanel", loadingObject);
-            ScaleIn(scorePanel);
+            ScaleIn(scorePanel).duration = 0.3f;
             loading.Score = Label("Score", Obj("ScoreFrame", scorePanel));
             loading.LevelLabel = Label("LevelLabel", loadingObject);
             levelSelect.Loading = loadingObject;
@@ -136,7 +136,7 @@ namespace Example
             // The bundled image ad: a tap on the picture opens its store page.
             GameObject adObject = Inactive(Obj("OfflineAd"));
             OfflineAd ad = adObject.AddComponent<OfflineAd>();
-            ScaleIn(adObject);
+            ScaleIn(adObject).duration = 0.3f;
             ad.AdPlace = Obj("AdPlace", adObject).AddComponent<UI2DSprite>();
             Wire(ad.AdPlace.gameObject.AddComponent<UIButton>(), ad, "AddClicked");
             ad.CloseButton = Wire(Button("CloseButton", adObject, "ButtonClose"), ad, "Close").GetComponent<UISprite>();
@@ -148,22 +148,6 @@ namespace Example
             main.InformationsObject = informationObject;
             main.GameOverObject = gameOverObject;
             main.OfflineAdObject = ad;
-        }
-
-        /// <summary>A scale-in tween, played by the script that shows it.</summary>
-        private static void ScaleIn(GameObject go)
-        {
-            TweenScale tween = go.AddComponent<TweenScale>();
-            tween.from = Vector3.zero;
-            tween.duration = 0.3f;
-            tween.enabled = false;
-        }
-
-        private static UISprite Mission(string name, GameObject parent)
-        {
-            UISprite icon = Sprite(name, parent);
-            Label(name + "Count", icon.gameObject);
-            return icon;
         }
 
         private static GameObject Row(GameObject parent)

@@ -1,5 +1,6 @@
 using UnityEngine;
 using static Example.SceneKit;
+using static Example.LevelScene;
 
 namespace Example
 {
@@ -173,16 +174,7 @@ namespace Example
         /// <summary>A shootable part: a sprite behind the running chickens, with a box collider of its size.</summary>
         static GameObject Prop(string name, GameObject parent, float x, float y, float width, float height)
         {
-            GameObject go = Obj(name, parent, x, y);
-            go.AddComponent<BoxCollider2D>().size = Renderer(go, name.ToLower(), width, height, "Foreground", 10).size;
-            return go;
-        }
-
-        static T Target<T>(GameObject go, HitObjectEnum type, params int[] points) where T : ShootableObject
-        {
-            T target = go.AddComponent<T>().SetField("_type", type);
-            target.Points = points;
-            return target;
+            return LevelScene.Prop(name, parent, x, y, width, height, "Foreground", 10);
         }
     }
 }
