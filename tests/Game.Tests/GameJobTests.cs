@@ -141,9 +141,7 @@ namespace Game.Tests
             Assert.Equal(N(Shooter.ScoreBonus), Find<UILabel>("RoundTotal").text);
             Assert.Equal("Horror", Engine.SceneName);
             Play("wait 1", "click RoundHome");
-            WaitFor(() => Host.Find("ContinueButton") != null);
-            Play("wait 1", "click ContinueButton");
-            WaitFor(() => Engine.SceneName == "SciFi");
+            ContinueFromMenu("SciFi");
             Play("wait 0.5");
             Shows("ClipText: # 2", "Mission1 [trooper_icon 1]\nMission1Count: x 10");
         }
@@ -238,9 +236,7 @@ namespace Game.Tests
             Play("wait 1.5", "shoot Roll4", "click Pause", "wait 1");
             float left = Game.RoundTimeLeft;
             Play("click Exit");
-            WaitFor(() => Host.Find("ContinueButton") != null);
-            Play("wait 1", "click ContinueButton");
-            WaitFor(() => Engine.SceneName == "SciFi");
+            ContinueFromMenu("SciFi");
             Play("wait 0.5");
             Assert.Null(Host.Find("Roll5") ?? Host.Find("Roll4"));
             Assert.NotNull(Host.Find("Roll6"));

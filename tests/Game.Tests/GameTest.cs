@@ -48,6 +48,22 @@ namespace Game.Tests
             WaitFor(() => Engine.SceneName != "Menu");
         }
 
+        /// <summary>Pause, Exit (which saves), then Continue from the menu back into the level, and the commands after.</summary>
+        protected void ExitAndContinue(string scene, params string[] then)
+        {
+            Play("click Pause", "wait 1", "click Exit");
+            ContinueFromMenu(scene);
+            Play(then);
+        }
+
+        /// <summary>Continue from the menu once it offers it, up to the saved level's scene.</summary>
+        protected void ContinueFromMenu(string scene)
+        {
+            WaitFor(() => Host.Find("ContinueButton") != null);
+            Play("wait 1", "click ContinueButton");
+            WaitFor(() => Engine.SceneName == scene);
+        }
+
         protected static void WaitFor(Func<bool> done, float seconds = 15)
         {
             for (int i = 0; i < seconds * 30 && !done(); i++)

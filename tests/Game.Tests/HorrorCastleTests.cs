@@ -21,16 +21,6 @@ namespace Game.Tests
             Play("wait 3", "drag " + dx);
         }
 
-        /// <summary>Pause, Exit (which saves), then Continue from the menu back into the level, past its intro clip.</summary>
-        private void ExitAndContinue()
-        {
-            Play("click Pause", "wait 1", "click Exit");
-            WaitFor(() => Host.Find("ContinueButton") != null);
-            Play("wait 1", "click ContinueButton");
-            WaitFor(() => Engine.SceneName == "Horror");
-            Play("wait 3");
-        }
-
         [Fact]
         public void GarlicOnLookingDraculaMakesHimMortal()
         {
@@ -39,7 +29,7 @@ namespace Game.Tests
             Assert.True(Find<Dracula>("Dracula").Invincible);
             Play("play Dracula dracula_look", "shoot Garlic", "wait 2", "shoot Dracula", "send Dracula Die");
             Assert.Equal((100, 10, true), (Score, Achievement(24).Progress, Achievement(24).Unlocked));
-            ExitAndContinue();
+            ExitAndContinue("Horror", "wait 3");
             Assert.False(Live("Dracula"));
         }
 
@@ -56,7 +46,7 @@ namespace Game.Tests
             Assert.NotEqual(x, frankie.transform.position.x);
             Play("shoot Frankenstein", "shoot LightningSwitch", "shoot Frankenstein", "send Frankenstein Die");
             Assert.Equal((100, true), (Score, Achievement(23).Unlocked));
-            ExitAndContinue();
+            ExitAndContinue("Horror", "wait 3");
             Assert.False(Live("Frankenstein"));
         }
 
@@ -67,7 +57,7 @@ namespace Game.Tests
             Play("shoot CandleOff1", "shoot CandleOff2", "shoot CandleOff3", "shoot Head");
             Assert.Equal((230, true), (Score, Achievement(25).Unlocked));
             Assert.True(Find<Animator>("Puke").GetBool("die") && Find<Animator>("Priest").GetBool("win"));
-            ExitAndContinue();
+            ExitAndContinue("Horror", "wait 3");
             Assert.Null(Host.Find("CandleOff1") ?? Host.Find("CandleOff2") ?? Host.Find("CandleOff3"));
             Assert.False(Live("Besess"));
             Assert.True(Live("Priest"));
@@ -79,7 +69,7 @@ namespace Game.Tests
             Horror(0);
             Play("shoot CandleOn1", "shoot CandleOn2");
             Assert.Equal((20, true), (Score, Achievement(35).Unlocked));
-            ExitAndContinue();
+            ExitAndContinue("Horror", "wait 3");
             Assert.Null(Host.Find("CandleOn1") ?? Host.Find("CandleOn2"));
             Play("shoot CandleOn3");
             Assert.Equal(120, Score);
@@ -96,7 +86,7 @@ namespace Game.Tests
             Assert.InRange(skeleton.position.y, -200, -170);
             Play("shoot SkeletonButton", "wait 1", "shoot Skeleton", "send Skeleton Die");
             Assert.Equal(100, Score);
-            ExitAndContinue();
+            ExitAndContinue("Horror", "wait 3");
             Assert.Equal(0, Find<Button>("SkeletonButton").GetSaveValue());
             Assert.False(Live("Skeleton"));
         }
@@ -109,7 +99,7 @@ namespace Game.Tests
             Assert.True(Find<Animator>("ScreamLady").GetBool("phone"));
             Play("play ScreamLady scream_chick_phone", "shoot ScreamLady", "send Scream Finish");
             Assert.Equal(170, Score);
-            ExitAndContinue();
+            ExitAndContinue("Horror", "wait 3");
             Assert.False(Live("Scream"));
             Assert.True(Live("ScreamLady"));
         }

@@ -21,23 +21,13 @@ namespace Game.Tests
             Play("wait 3", drag);
         }
 
-        /// <summary>Pause, Exit (which saves), Continue from the menu, and back to the piece.</summary>
-        private void ExitAndContinue(string drag)
-        {
-            Play("click Pause", "wait 1", "click Exit");
-            WaitFor(() => Host.Find("ContinueButton") != null);
-            Play("wait 1", "click ContinueButton");
-            WaitFor(() => Engine.SceneName == "Horror");
-            Play("wait 3", drag);
-        }
-
         [Fact]
         public void ClockHandTurnsTwiceAndTheThirdHitStopsItAfterARestore()
         {
             Horror(Near);
             Play("shoot ClockHand", "shoot ClockHand");
             Assert.Equal((30, 190f), (Score, Host.Find("ClockHand").transform.eulerAngles.z));
-            ExitAndContinue(Near);
+            ExitAndContinue("Horror", "wait 3", Near);
             ClockHand hand = Find<ClockHand>("ClockHand");
             Assert.Equal((30, 190f, (sbyte)0), (Score, hand.transform.eulerAngles.z, hand.GetSaveValue()));
             Play("shoot ClockHand");
@@ -50,7 +40,7 @@ namespace Game.Tests
             Horror(Near);
             Play("shoot ShowerChicken", "play ShowerKiller shower_killer_banana_stab", "shoot ShowerKiller");
             Assert.Equal(120, Score);
-            ExitAndContinue(Near);
+            ExitAndContinue("Horror", "wait 3", Near);
             Assert.True(AnimatorOf("ShowerChicken").GetCurrentAnimatorStateInfo(0).IsName("shower_chicken_idle2"));
             Assert.True(AnimatorOf("ShowerKiller").GetCurrentAnimatorStateInfo(0).IsName("shower_killer_idle2"));
             Play("shoot ShowerChicken", "shoot ShowerKiller");
@@ -63,7 +53,7 @@ namespace Game.Tests
             Horror(Near);
             Play("shoot SawChicken");
             Assert.Equal(20, Score);
-            ExitAndContinue(Near);
+            ExitAndContinue("Horror", "wait 3", Near);
             Assert.True(AnimatorOf("SawChicken").GetBool("shotK"));
             Play("shoot SawChicken", "send SawChicken Die", "shoot SawChickenLame", "send SawChickenLame Die", "wait 0.1");
             Assert.Equal(130, Score);

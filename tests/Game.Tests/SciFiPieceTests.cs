@@ -13,16 +13,6 @@ namespace Game.Tests
 
         private static bool Unlocked(int achievement) => AchievementsController.Instance.Achievements[achievement].Unlocked;
 
-        /// <summary>Pause, Exit (which saves), then Continue from the menu back into the level.</summary>
-        private void ExitAndContinue()
-        {
-            Play("click Pause", "wait 1", "click Exit");
-            WaitFor(() => Host.Find("ContinueButton") != null);
-            Play("wait 1", "click ContinueButton");
-            WaitFor(() => Engine.SceneName == "SciFi");
-            Play("wait 0.5");
-        }
-
         /// <summary>Shoots the target as a player would: on screen, the gun loaded, no chicken running in front of it.</summary>
         private void ShootClear(string name)
         {
@@ -54,7 +44,7 @@ namespace Game.Tests
             Play("wait 0.5");
             ShootClear("GateChicken");
             Assert.Equal(score + 100, Score);
-            ExitAndContinue();
+            ExitAndContinue("SciFi", "wait 0.5");
             Assert.True(Find<Stargate>("Stargate").GateChicken.Dead);
             Assert.Null(Host.Find("Water"));
         }
@@ -97,7 +87,7 @@ namespace Game.Tests
             ShootClear("BlackChick");
             Play("send BlackChick Die", "wait 0.1");
             Assert.Equal(score + 100, Score);
-            ExitAndContinue();
+            ExitAndContinue("SciFi", "wait 0.5");
             chick = Find<BlackChick>("BlackChick");
             Assert.True(chick.Dead && !chick.GetComponent<Collider2D>().enabled);
         }
@@ -140,7 +130,7 @@ namespace Game.Tests
             Play("send Thinker Die");
             Assert.Equal(score + 200, Score);
             Assert.True(Unlocked(31));
-            ExitAndContinue();
+            ExitAndContinue("SciFi", "wait 0.5");
             Assert.True(Find<Thinker>("Thinker").Dead);
         }
 
@@ -168,7 +158,7 @@ namespace Game.Tests
             Play("send TrollScreen HandleAchiv");
             Assert.True(Unlocked(37));
             Assert.Equal(score + 100 + 10, Score);
-            ExitAndContinue();
+            ExitAndContinue("SciFi", "wait 0.5");
             Assert.True(Find<ShootableObject>("CameraMan").Dead && Find<PowerLoader>("PowerLoader").Dead);
         }
 
@@ -180,7 +170,7 @@ namespace Game.Tests
             ShootClear("ButtonHole");
             Assert.True(Find<Animator>("Hole").GetBool("open"));
             Assert.Null(Host.Find("HoleLid"));
-            ExitAndContinue();
+            ExitAndContinue("SciFi", "wait 0.5");
             Assert.True(Find<Animator>("Hole").GetBool("open"));
             Assert.Null(Host.Find("HoleLid") ?? Host.Find("ButtonHole"));
         }
