@@ -141,7 +141,7 @@ namespace UnityEngine
 
         public void StopAllCoroutines()
         {
-            Coroutines.Stop(this, c => true);
+            Coroutines.StopAll(this);
         }
 
         public void Invoke(string methodName, float time)

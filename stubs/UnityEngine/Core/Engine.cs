@@ -238,15 +238,11 @@ namespace UnityEngine
             }
             SceneName = name;
             int first = Objects.Count;
-            _silent++;
-            try
+            Silently(() =>
             {
                 builder();
-            }
-            finally
-            {
-                _silent--;
-            }
+                return true;
+            });
             // Every active object of the new scene, in creation order: Awake, then OnEnable.
             for (int i = first; i < Objects.Count; i++)
             {
