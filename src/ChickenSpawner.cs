@@ -72,9 +72,9 @@ public class ChickenSpawner : SpawnerBase {
             cs.speed = new Vector2(-cs.speed.x, cs.speed.y);
         }
 
-        // random speed
+        // random speed, along the way the chicken runs
         if ((flags & ChickenExtraInfo.RANDOM_SPEED) == ChickenExtraInfo.RANDOM_SPEED)
-            cs.speed = new Vector2(cs.speed.x + (40 - Random.Range(0, 60)), cs.speed.y);
+            cs.speed = new Vector2(cs.speed.x + Mathf.Sign(cs.speed.x) * (40 - Random.Range(0, 60)), cs.speed.y);
 
         cs.gameBounds = gameBounds.GetTotalBounds();
 

@@ -6,7 +6,7 @@ public class ClockHand : ShootableObject {
     /// <summary>
     /// Two-hit clock hand: each hit turns it further, and the third hit kills it.
     /// </summary>
-    public void Hit() {
+    public override void Hit() {
         if (Invincible) {
             return;
         }

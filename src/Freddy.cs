@@ -12,7 +12,7 @@ public class Freddy : ShootableObject {
     /// Hits count only while the paper is shown; any other hit goes to base.Hit. Three paper hits
     /// kill him at tier 1.
     /// </summary>
-    public void Hit() {
+    public override void Hit() {
         if (Invincible)
             return;
         if (animator.GetCurrentAnimatorStateInfo(0).IsName("freddy_showing_paper") || animator.GetCurrentAnimatorStateInfo(0).IsName("freddy_showing_paper reverse")) {

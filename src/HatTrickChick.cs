@@ -10,7 +10,7 @@ public class HatTrickChick : ShootableObject
 	public override void Die()
 	{
         // Needs OtherChick1 and OtherChick2 to be set. All three chicks must still have the
-        // achievement available.
+        // achievement available; it is granted when the last of the three dies.
         if (AchivAvailable && OtherChick1.AchivAvailable && OtherChick2.AchivAvailable)
         {
             if (OtherChick1.Dead && OtherChick2.Dead)
@@ -19,7 +19,6 @@ public class HatTrickChick : ShootableObject
             }
             else
             {
-                Singleton<AchievementsController>.Instance.HandleHatTrick();
                 AchivActive = true;
                 OtherChick1.AchivActive = true;
                 OtherChick2.AchivActive = true;

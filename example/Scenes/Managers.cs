@@ -50,7 +50,7 @@ namespace Example
             ("Stargate", "achievement_to_the_stars", 1),
             ("MIB", "achievement_who_flashed_me", 1),
             ("DeepThought", "achievement_deep_thought", 1),
-            ("HatTrick", "achievement_luck", 3),
+            ("HatTrick", "achievement_luck", 1),
             ("AmmoFinder", "achievement_finder", 1),
             ("Crew", "achievement_no_escape", 1),
             ("Candles", "achievement_pyromania", 1),

@@ -97,6 +97,11 @@ public class Player : SerializableSingleton<Player>, IStateSerializable
             {
                 Singleton<GUIBehavior>.Instance.Shot(i);
             }
+            // A game saved mid-reload goes on reloading.
+            if (_reloading)
+            {
+                AddReload();
+            }
 		}
 
         public override void OnEnable()

@@ -104,6 +104,13 @@ namespace Game.Tests
             Assert.True(points.transform.position.y > y);
             WaitFor(() => !runner.activeSelf, 40);
             Assert.True(runner.transform.position.x < -60 || runner.transform.position.x > LevelScene.Width + 60);
+            // A random speed is 150 - 19 to 150 + 40 along the way the trooper runs, either way.
+            Find<ChickenSpawner>("TrooperSpawner").flags = ChickenExtraInfo.RANDOM_SPEED;
+            for (int i = 0; i < 300; i++)
+            {
+                Play("wait 0.05");
+                Assert.All(Host.FindAll("Trooper"), t => Assert.InRange(Mathf.Abs(t.GetComponent<ChickenSpawn>().speed.x), 131, 190));
+            }
         }
 
         [Fact]

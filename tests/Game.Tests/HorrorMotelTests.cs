@@ -93,7 +93,9 @@ namespace Game.Tests
             Horror(Far);
             Play("shoot Grave1");
             Assert.Null(Host.Find("Grave1"));
-            Play("shoot HatTrickChick1", "send HatTrickChick1 Die", "shoot HatTrickChick2", "send HatTrickChick2 Die", "shoot HatTrickChick3", "send HatTrickChick3 Die");
+            Play("shoot HatTrickChick1", "send HatTrickChick1 Die", "shoot HatTrickChick2", "send HatTrickChick2 Die");
+            Assert.Equal(0, AchievementsController.Instance.Achievements[32].Progress);
+            Play("shoot HatTrickChick3", "send HatTrickChick3 Die");
             Assert.True(AchievementsController.Instance.Achievements[32].Unlocked);
             Play("shoot Dodger1");
             Assert.Equal((150, true), (Score, AnimatorOf("Dodger1").GetBool("dodge")));

@@ -18,6 +18,12 @@ namespace UnityEngine
             return Math.Abs(value);
         }
 
+        // 1 for zero and up, else -1.
+        public static float Sign(float f)
+        {
+            return f >= 0f ? 1f : -1f;
+        }
+
         public static float Min(float a, float b)
         {
             return a < b ? a : b;
