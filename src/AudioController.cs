@@ -94,6 +94,9 @@ public class AudioController : SingletonSolid<AudioController>
 	
 	public void MusicFadeOut()
 	{
+		// A fade already running is replaced, so none is left to stop the next clip.
+		if (mFadeCoroutine != null)
+			StopCoroutine(mFadeCoroutine);
 		mFadeCoroutine = StartCoroutine(FadeOutCoroutine());
 	}
 	

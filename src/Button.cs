@@ -76,7 +76,7 @@ public class Button : ShootableObject {
             else {
                 timer += Time.deltaTime;
                 if (timer >= _waitTime) {
-                    Skeleton.GetComponent<Animator>().SetBool("doIt", true);
+                    Skeleton.GetComponent<Animator>().SetBool("doIt", false);
                 }
             }
             yield return null;

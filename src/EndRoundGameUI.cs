@@ -97,7 +97,7 @@ public class EndRoundGameUI : MonoBehaviour
             percentage = scoresAchieved[2];
             score3 = scoresAchieved[3];
 
-            RoundLabels[7].text = Singleton<Chick.Player>.Instance.Score.ToString("### ###");
+            RoundLabels[7].text = Singleton<Chick.Player>.Instance.Score.ToString("### ##0");
 
             RoundLabels[0].text = Singleton<GameController>.Instance.Level.ToString();
             RoundLabels[1].text = "+ 0";
@@ -107,7 +107,7 @@ public class EndRoundGameUI : MonoBehaviour
             RoundLabels[5].text = "+ 0";
             // The total label starts at the old score and bonus, and the coroutine counts the
             // bonuses up from there.
-            RoundLabels[6].text = (Singleton<Chick.Player>.Instance.ScoreBonus + Singleton<Chick.Player>.Instance.Score).ToString("### ###");
+            RoundLabels[6].text = (Singleton<Chick.Player>.Instance.ScoreBonus + Singleton<Chick.Player>.Instance.Score).ToString("### ##0");
 
             _calcCoroutine = StartCoroutine(CockSuckingTextAnimations(Singleton<Chick.Player>.Instance.ScoreBonus + Singleton<Chick.Player>.Instance.Score));
 
@@ -253,16 +253,20 @@ public class EndRoundGameUI : MonoBehaviour
         // Throws when _calcCoroutine is null, as it is on the game-over path, but _calculating is
         // false there so no handler reaches this.
         StopCoroutine(_calcCoroutine);
-        RoundLabels[1].text = "+" + score1.ToString("### ###");
-        RoundLabels[3].text = "+" + score2.ToString("### ###");
-        RoundLabels[5].text = "+" + score3.ToString("### ###");
+        RoundLabels[1].text = "+" + score1.ToString("### ##0");
+        RoundLabels[3].text = "+" + score2.ToString("### ##0");
+        RoundLabels[5].text = "+" + score3.ToString("### ##0");
         RoundLabels[6].text = final.ToString("### ###");
         Singleton<AchievementsController>.Instance.HandleEarnedScoreEndRound(final);
         Singleton<AchievementsController>.Instance.HandleAchievementsTotalOnline(false);
         Singleton<GUIBehavior>.Instance.CanClick = true;
 
+        // A button press also plays the end-round tween, which the stopped count would have played.
         if (stopsound)
+        {
             _audioSource.Stop();
+            EndRoundTween.EnableAndPlay();
+        }
     }
 
     public void OnContinue()

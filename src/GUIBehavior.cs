@@ -199,7 +199,7 @@ public class GUIBehavior : Singleton<GUIBehavior>
             }
 
             AchivPop.transform.localPosition = fromPosition;
-            AchivPop.SetActive(true);
+            AchivPop.SetActive(false);
         }
         _achievementCoroutineActive = false;
     }

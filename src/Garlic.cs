@@ -29,6 +29,7 @@ public class Garlic : ShootableObject {
             // its state.
             if (GarlicOne.transform.localPosition.y < -891) {
                 Reset();
+                yield break;
             }
             GarlicOne.transform.position += Vector3.down * Time.deltaTime * 500;
             yield return null;

@@ -254,8 +254,8 @@ public class LeaderboardsMenu : MonoBehaviour
 		}
 		else
 		{
-			WaitForOnlineScores();
 			_canClick = true;
+			WaitForOnlineScores();
 		}
 	}
 

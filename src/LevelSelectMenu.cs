@@ -208,8 +208,8 @@ public class LevelSelectMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Runs on its own without the lock. It ends only when tape 1 reaches its x position, which
-	/// Lerp reaches exactly once timer is 1, after about 0.4 s at 2.5 per second.
+	/// Runs on its own without the lock. It ends once timer reaches 1, with the tapes at their x
+	/// positions, after about 0.4 s at 2.5 per second.
 	/// </summary>
 	IEnumerator MoveTapesTo()
 	{
@@ -219,7 +219,7 @@ public class LevelSelectMenu : MonoBehaviour
 			Lvl1All.transform.localPosition = Vector3.Lerp(_lvl1PositionFrom, _lvl1PositionTo, timer);
 			Lvl2All.transform.localPosition = Vector3.Lerp(_lvl2PositionFrom, _lvl2PositionTo, timer);
 
-			if (Lvl1All.transform.localPosition.x == _lvl1PositionTo.x)
+			if (timer >= 1)
 			{
 				break;
 			}
@@ -269,7 +269,7 @@ public class LevelSelectMenu : MonoBehaviour
 			Lvl1All.transform.localPosition = Vector3.Lerp(_lvl1PositionTo, _lvl1PositionFrom, timer);
 			Lvl2All.transform.localPosition = Vector3.Lerp(_lvl2PositionTo, _lvl2PositionFrom, timer);
 
-			if (Lvl1All.transform.localPosition.x == _lvl1PositionFrom.x)
+			if (timer >= 1)
 			{
 				break;
 			}

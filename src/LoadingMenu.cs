@@ -157,8 +157,8 @@ public class LoadingMenu : MonoBehaviour
         }
 
         // The format groups thousands with a space, for example 12345 gives "12 345". Zero is set
-        // directly because "###" would render it as an empty string.
-        Score.text = tmpScore != 0 ? tmpScore.ToString("### ###") : "0";
+        // directly.
+        Score.text = tmpScore != 0 ? tmpScore.ToString("#,0", new System.Globalization.NumberFormatInfo { NumberGroupSeparator = " " }) : "0";
     }
 
     public void GenerateMissions(bool load = false)

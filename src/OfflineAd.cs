@@ -88,11 +88,16 @@ public class OfflineAd : MonoBehaviour
     }
 
     /// <summary>
-    /// Frees the loaded image bytes each time the panel hides, so they don't pile up across
-    /// repeated ads.
+    /// Frees the loaded image bytes, texture and sprite each time the panel hides, so they don't
+    /// pile up across repeated ads.
     /// </summary>
     public void OnDisable()
     {
+        if (AdPlace.sprite2D != null)
+        {
+            Destroy(AdPlace.sprite2D.texture);
+            Destroy(AdPlace.sprite2D);
+        }
         AdPlace.sprite2D = null;
 
         if (_urlBytes != null)
