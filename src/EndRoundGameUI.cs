@@ -256,7 +256,7 @@ public class EndRoundGameUI : MonoBehaviour
         RoundLabels[1].text = "+" + score1.ToString("### ##0");
         RoundLabels[3].text = "+" + score2.ToString("### ##0");
         RoundLabels[5].text = "+" + score3.ToString("### ##0");
-        RoundLabels[6].text = final.ToString("### ###");
+        RoundLabels[6].text = final.ToString("### ##0");
         Singleton<AchievementsController>.Instance.HandleEarnedScoreEndRound(final);
         Singleton<AchievementsController>.Instance.HandleAchievementsTotalOnline(false);
         Singleton<GUIBehavior>.Instance.CanClick = true;
