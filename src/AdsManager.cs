@@ -153,7 +153,7 @@ public class AdsManager : SingletonSolid<AdsManager>
         }
         // Slot layout: 0 offline not finished, 1 offline finished, 2 online not finished, 3 online
         // finished. Skips are counted as not finished.
-        int offset = wasoffline == false ? AdsSessionStats.Length / 2 : 0;
+        int offset = !wasoffline ? AdsSessionStats.Length / 2 : 0;
         int anl_id = offset;
         switch (result)
         {

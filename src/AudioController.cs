@@ -49,8 +49,8 @@ public class AudioController : SingletonSolid<AudioController>
 		base.InternalAwake();
 
 		// A missing key defaults to 1, so music and sounds start enabled.
-		_musicEnabled = PlayerPrefs.GetInt("MusicEnabled", 1) == 1 ? true : false;
-		_soundsEnabled = PlayerPrefs.GetInt("SoundsEnabled", 1) == 1 ? true : false;
+		_musicEnabled = PlayerPrefs.GetInt("MusicEnabled", 1) == 1;
+		_soundsEnabled = PlayerPrefs.GetInt("SoundsEnabled", 1) == 1;
 
 		// Assigning through the properties applies mute to the sources; values equal the stored
 		// ones, so nothing is written back.

@@ -50,13 +50,13 @@ public class Besess : ShootableObject
         animator.SetBool("diePuke", true);
         PointsTier = 2;
 
-        int Point = 0;
+        int points = 0;
 
         // An out-of-range tier scores 0.
         if (PointsTier >= 0 && PointsTier < Points.Length)
-            Point = Points[PointsTier];
+            points = Points[PointsTier];
 
-        Player.Instance.ObjectShot(gameObject, Point, Ammo);
+        Player.Instance.ObjectShot(gameObject, points, Ammo);
         Dead = true;
         Invincible = true;
 

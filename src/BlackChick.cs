@@ -26,10 +26,7 @@ public class BlackChick : ShootableObject
     {
         while (!Dead)
         {
-            bool wasInvisible = true;
             yield return new WaitForSeconds(20f);
-
-            wasInvisible = false;
 
             // The animator is off while moving so it can't override the position set by hand.
             animator.enabled = false;
@@ -64,7 +61,6 @@ public class BlackChick : ShootableObject
             }
             transform.localPosition = new Vector3(x, -1240f, 0);
 
-            wasInvisible = true;
         }
     }
 

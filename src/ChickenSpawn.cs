@@ -37,9 +37,9 @@ public class ChickenSpawn : SpawnInstance
 		}
 	}
 
-	public void AnimatorPause(bool flag)
+	public void AnimatorPause(bool paused)
 	{
-		animator.speed = flag ? 0 : 1;
+		animator.speed = paused ? 0 : 1;
 	}
 
 	public void Reset()
@@ -54,7 +54,7 @@ public class ChickenSpawn : SpawnInstance
 			return;
 
 		var delta = Time.deltaTime;
-		transform.transform.position += new Vector3(speed.x * delta, speed.y * delta);
+		transform.position += new Vector3(speed.x * delta, speed.y * delta);
 
 		// Roughly a 1 in 100 chance per unpaused frame to start the look animation.
 		if(!_dead && !looking && Random.Range(0, 100) == 10)

@@ -79,14 +79,13 @@ public class ChickenSpawner : SpawnerBase {
         cs.gameBounds = gameBounds.GetTotalBounds();
 
         // Spawn behind camera, or outside of camera
-        float dist = Camera.main.GetComponent<Camera>().orthographicSize;
+        float halfHeight = Camera.main.GetComponent<Camera>().orthographicSize;
         // Half the visible width in world units, from the orthographic half-height times the
         // aspect ratio; for example size 5 at 1920x1080 gives about 8.9.
-        float h = dist * Screen.width / Screen.height;
+        float halfWidth = halfHeight * Screen.width / Screen.height;
 
         float spawnAreaXStart = this.transform.position.x - spawnAreaSize.x / 2;
-        float localLength = spawnAreaSize.x;
-        float spawnAreaXEnd = spawnAreaXStart + localLength;
+        float spawnAreaXEnd = spawnAreaXStart + spawnAreaSize.x;
 
         float targetPosition = 0;
         float allocLen = 0;
@@ -94,8 +93,8 @@ public class ChickenSpawner : SpawnerBase {
         Vector2 chickenBounds = newSpawn.GetComponent<Renderer>().bounds.size;
         float chickenOffset = chickenBounds.x / 2;
         
-        float camStart = Camera.main.transform.position.x - h;
-        float camEnd = camStart + (h * 2);
+        float camStart = Camera.main.transform.position.x - halfWidth;
+        float camEnd = camStart + (halfWidth * 2);
 
         // A chicken running right spawns to the left of the camera and one running left spawns to
         // the right; when there is no room of at least one chicken width on that side, nothing

@@ -23,8 +23,7 @@ public class DodgeShootableObject : ShootableObject
         }
         // Range(0, 4) gives 0 to 3, so the close sound plays half the time; IdleChance does not
         // affect this.
-        int idleChance = UnityEngine.Random.Range(0, 4);
-        if (idleChance > 1)
+        if (UnityEngine.Random.Range(0, 4) > 1)
             Singleton<AudioController>.Instance.PlayCloseSound();
         else
             Singleton<AudioController>.Instance.PlayMidSound();

@@ -12,7 +12,7 @@ public class Dracula : ShootableObject {
     /// again.
     /// </summary>
     public bool Collision() {
-        if (animator.GetCurrentAnimatorStateInfo(0).IsName("dracula_look") == true) {
+        if (animator.GetCurrentAnimatorStateInfo(0).IsName("dracula_look")) {
             animator.SetBool("mortal", true);
             gameObject.GetComponent<ShootableObject>().Invincible = false;
             return false;

@@ -17,7 +17,7 @@ public class EndRoundGameUI : MonoBehaviour
     private bool _calculating;
     private Coroutine _calcCoroutine;
 
-    private int score1, score2, score3, final;
+    private int _levelBonus, _timeBonus, _accuracyBonus, _finalScore;
     private AudioSource _audioSource;
 
     private void Awake() {
@@ -89,13 +89,13 @@ public class EndRoundGameUI : MonoBehaviour
             GameOverObject.SetActive(false);
             RoundOverObject.SetActive(true);
 
-            // scoresAchieved holds time bonus, accuracy bonus, the accuracy percentage, then the
-            // third bonus, in that order.
-            final = Singleton<GameController>.Instance.CalucualteFinalScore(out int[] scoresAchieved);
-            score1 = scoresAchieved[0];
-            score2 = scoresAchieved[1];
+            // scoresAchieved holds the level bonus, the time bonus, the accuracy percentage, then
+            // the accuracy bonus, in that order.
+            _finalScore = Singleton<GameController>.Instance.CalucualteFinalScore(out int[] scoresAchieved);
+            _levelBonus = scoresAchieved[0];
+            _timeBonus = scoresAchieved[1];
             percentage = scoresAchieved[2];
-            score3 = scoresAchieved[3];
+            _accuracyBonus = scoresAchieved[3];
 
             RoundLabels[7].text = Singleton<Chick.Player>.Instance.Score.ToString("### ##0");
 
@@ -109,11 +109,11 @@ public class EndRoundGameUI : MonoBehaviour
             // bonuses up from there.
             RoundLabels[6].text = (Singleton<Chick.Player>.Instance.ScoreBonus + Singleton<Chick.Player>.Instance.Score).ToString("### ##0");
 
-            _calcCoroutine = StartCoroutine(CockSuckingTextAnimations(Singleton<Chick.Player>.Instance.ScoreBonus + Singleton<Chick.Player>.Instance.Score));
+            _calcCoroutine = StartCoroutine(BonusTextAnimations(Singleton<Chick.Player>.Instance.ScoreBonus + Singleton<Chick.Player>.Instance.Score));
 
             // Stores the final total after the animation has captured the old value; the count-up
             // uses its own copy.
-            Singleton<Chick.Player>.Instance.ScoreBonus = final;
+            Singleton<Chick.Player>.Instance.ScoreBonus = _finalScore;
             Singleton<Chick.Player>.Instance.ScoreCalculated = true;
             // Stages alternate: after Horror comes SciFi, after any other level Horror.
             Singleton<ProgressSaveLoad>.Instance.OnRoundEnd(Singleton<GameController>.Instance.LevelName == LoadingMenu.LevelNames.Horror ? LoadingMenu.LevelNames.SciFi : LoadingMenu.LevelNames.Horror);
@@ -123,17 +123,17 @@ public class EndRoundGameUI : MonoBehaviour
                 { "nr", Singleton<GameController>.Instance.Level},
                 { "timeLeft", Singleton<GameController>.Instance.RoundTimeLeft},
                 { "totalCollectedTime", Singleton<GameController>.Instance.RoundTotalTime},
-                { "score", Singleton<Chick.Player>.Instance.Score + score1 + score2 + score3},
+                { "score", Singleton<Chick.Player>.Instance.Score + _levelBonus + _timeBonus + _accuracyBonus},
                 { "accuracy", percentage}
             });
         }
-        var tween = FrameObject.GetComponent<TweenScale>();
-        tween.ResetToBeginning();
-        tween.PlayForward();
+        var frameTween = FrameObject.GetComponent<TweenScale>();
+        frameTween.ResetToBeginning();
+        frameTween.PlayForward();
 
-        var tween2 = FadeObject.GetComponent<TweenAlpha>();
-        tween2.ResetToBeginning();
-        tween2.PlayForward();
+        var fadeTween = FadeObject.GetComponent<TweenAlpha>();
+        fadeTween.ResetToBeginning();
+        fadeTween.PlayForward();
         Singleton<GUIBehavior>.Instance.CanClick = true;
     }
 
@@ -154,14 +154,14 @@ public class EndRoundGameUI : MonoBehaviour
     /// Counts each bonus up in turn and pulses the total label after plumTime seconds; a bonus of
     /// zero or less skips its loop.
     /// </summary>
-    private IEnumerator CockSuckingTextAnimations(int currentScore)
+    private IEnumerator BonusTextAnimations(int currentScore)
     {
         _calculating = true;
         yield return new WaitForSeconds(.6f);
 
-        var s1 = 0;
-        var s2 = 0;
-        var s3 = 0;
+        var shownLevelBonus = 0;
+        var shownTimeBonus = 0;
+        var shownAccuracyBonus = 0;
 
         var t = 0f;
         var lastValue = 0;
@@ -170,17 +170,17 @@ public class EndRoundGameUI : MonoBehaviour
         _audioSource.PlayManagedSound(EndGameClips[0]);
         RoundLabels[6].gameObject.transform.localScale = Vector3.one;
         
-        while (s1 < score1)
+        while (shownLevelBonus < _levelBonus)
         {
-            // Ceil makes s1 reach score1 once t reaches 1, which ends the loop; the first bonus
-            // runs 1.1 times faster.
-            s1 = Mathf.CeilToInt(Mathf.Lerp(0, score1, t));
+            // Ceil makes shownLevelBonus reach _levelBonus once t reaches 1, which ends the loop;
+            // the first bonus runs 1.1 times faster.
+            shownLevelBonus = Mathf.CeilToInt(Mathf.Lerp(0, _levelBonus, t));
 
             // Adds only the change since the last frame, so the total stays the old score plus
             // what has been shown so far.
-            currentScore += s1 - lastValue;
+            currentScore += shownLevelBonus - lastValue;
 
-            RoundLabels[1].text = "+" + s1.ToString("### ###");
+            RoundLabels[1].text = "+" + shownLevelBonus.ToString("### ###");
             RoundLabels[6].text = currentScore.ToString("### ###");
             
             t += Time.deltaTime * 1.1f;
@@ -189,7 +189,7 @@ public class EndRoundGameUI : MonoBehaviour
             if (t >= plumTime)
                 RoundLabels[6].gameObject.transform.localScale = Vector3.one * (1.25f - (t - plumTime));
 
-            lastValue = s1;
+            lastValue = shownLevelBonus;
             yield return null;
         }
 
@@ -198,13 +198,13 @@ public class EndRoundGameUI : MonoBehaviour
         RoundLabels[6].gameObject.transform.localScale = Vector3.one;
 
         
-        while (s2 < score2)
+        while (shownTimeBonus < _timeBonus)
         {
-            s2 = Mathf.CeilToInt(Mathf.Lerp(0, score2, t));
+            shownTimeBonus = Mathf.CeilToInt(Mathf.Lerp(0, _timeBonus, t));
 
-            currentScore += s2 - lastValue;
+            currentScore += shownTimeBonus - lastValue;
 
-            RoundLabels[3].text = "+" + s2.ToString("### ###");
+            RoundLabels[3].text = "+" + shownTimeBonus.ToString("### ###");
             RoundLabels[6].text = currentScore.ToString("### ###");
 
             t += Time.deltaTime;
@@ -213,7 +213,7 @@ public class EndRoundGameUI : MonoBehaviour
             if (t >= plumTime)
                 RoundLabels[6].gameObject.transform.localScale = Vector3.one * (1.25f - (t - plumTime));
 
-            lastValue = s2;
+            lastValue = shownTimeBonus;
             yield return null;
         }
 
@@ -221,20 +221,20 @@ public class EndRoundGameUI : MonoBehaviour
         lastValue = 0;
         RoundLabels[6].gameObject.transform.localScale = Vector3.one;
 
-        while (s3 < score3)
+        while (shownAccuracyBonus < _accuracyBonus)
         {
-            s3 = Mathf.CeilToInt(Mathf.Lerp(0, score3, t));
+            shownAccuracyBonus = Mathf.CeilToInt(Mathf.Lerp(0, _accuracyBonus, t));
             
-            currentScore += s3 - lastValue;
+            currentScore += shownAccuracyBonus - lastValue;
 
-            RoundLabels[5].text = "+" + s3.ToString("### ###");
+            RoundLabels[5].text = "+" + shownAccuracyBonus.ToString("### ###");
             RoundLabels[6].text = currentScore.ToString("### ###");
 
             t += Time.deltaTime;
 
             if (t >= plumTime)
                 RoundLabels[6].gameObject.transform.localScale = Vector3.one * (1.25f - (t - plumTime));
-            lastValue = s3;
+            lastValue = shownAccuracyBonus;
             yield return null;
         }
 
@@ -253,11 +253,11 @@ public class EndRoundGameUI : MonoBehaviour
         // Throws when _calcCoroutine is null, as it is on the game-over path, but _calculating is
         // false there so no handler reaches this.
         StopCoroutine(_calcCoroutine);
-        RoundLabels[1].text = "+" + score1.ToString("### ##0");
-        RoundLabels[3].text = "+" + score2.ToString("### ##0");
-        RoundLabels[5].text = "+" + score3.ToString("### ##0");
-        RoundLabels[6].text = final.ToString("### ##0");
-        Singleton<AchievementsController>.Instance.HandleEarnedScoreEndRound(final);
+        RoundLabels[1].text = "+" + _levelBonus.ToString("### ##0");
+        RoundLabels[3].text = "+" + _timeBonus.ToString("### ##0");
+        RoundLabels[5].text = "+" + _accuracyBonus.ToString("### ##0");
+        RoundLabels[6].text = _finalScore.ToString("### ##0");
+        Singleton<AchievementsController>.Instance.HandleEarnedScoreEndRound(_finalScore);
         Singleton<AchievementsController>.Instance.HandleAchievementsTotalOnline(false);
         Singleton<GUIBehavior>.Instance.CanClick = true;
 

@@ -54,7 +54,7 @@ public class Enterprice : ChickenSpawn
 			// After a hit the ship drifts at half speed and drops 5.75 units every frame, while
 			// its line falls at 3 times speed.y.
 			line.transform.position += new Vector3(0, -3f*speed.y*deltaTime);
-			transform.transform.position += new Vector3(speed.x*deltaTime*0.5f, -5.75f, 0);
+			transform.position += new Vector3(speed.x*deltaTime*0.5f, -5.75f, 0);
 		}
 	}
 

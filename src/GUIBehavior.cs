@@ -114,8 +114,7 @@ public class GUIBehavior : Singleton<GUIBehavior>
         Darkness.enabled = true;
         while (Darkness.color.a < 1)
         {
-            Color alpha = new Color(1, 1, 1, Darkness.color.a + Time.deltaTime);
-            Darkness.color = alpha;
+            Darkness.color = new Color(1, 1, 1, Darkness.color.a + Time.deltaTime);
             yield return null;
         }
         _Faded = true;
@@ -131,16 +130,14 @@ public class GUIBehavior : Singleton<GUIBehavior>
         Flash.enabled = true;
         while (Flash.color.a < 1)
         {
-            Color alpha = new Color(1, 1, 1, Flash.color.a + 10 * Time.deltaTime);
-            Flash.color = alpha;
+            Flash.color = new Color(1, 1, 1, Flash.color.a + 10 * Time.deltaTime);
             yield return null;
         }
 
         yield return new WaitForSeconds(0.2f);
         while (Flash.color.a > 0)
         {
-            Color alpha = new Color(1, 1, 1, Flash.color.a - 6 * Time.deltaTime);
-            Flash.color = alpha;
+            Flash.color = new Color(1, 1, 1, Flash.color.a - 6 * Time.deltaTime);
             yield return null;
         }
     }
@@ -216,8 +213,7 @@ public class GUIBehavior : Singleton<GUIBehavior>
         }
         else
         {
-            char check = '✓';
-            _missionLabels[number].text = "  " + check;
+            _missionLabels[number].text = "  ✓";
             _missionLabels[number].color = Color.green;
         }
 
@@ -229,7 +225,7 @@ public class GUIBehavior : Singleton<GUIBehavior>
     /// timer rises to 1 at 5 per second and falls back to 0, so the scale goes 1 → 1.3 → 1 in about
     /// 0.4 s.
     /// </summary>
-    public IEnumerator MissionPlum(Transform label)
+    public IEnumerator MissionPlum(Transform missionItem)
     {
         float timer = 0;
         bool grow = true;
@@ -252,10 +248,10 @@ public class GUIBehavior : Singleton<GUIBehavior>
                     break;
                 }
             }
-            label.localScale = Vector3.Lerp(Vector3.one, Vector3.one*1.3f, timer);
+            missionItem.localScale = Vector3.Lerp(Vector3.one, Vector3.one*1.3f, timer);
             yield return null;
         }
-        label.localScale = Vector3.one;
+        missionItem.localScale = Vector3.one;
     }
 
     /// <summary>
@@ -307,8 +303,7 @@ public class GUIBehavior : Singleton<GUIBehavior>
             }
             else
             {
-                char check = '✓';
-                _missionLabels[i].text = "  " + check;
+                _missionLabels[i].text = "  ✓";
                 _missionLabels[i].color = Color.green;
             }
         }
@@ -520,8 +515,6 @@ public class GUIBehavior : Singleton<GUIBehavior>
         GUIBehavior.Instance.CanClick = false;
         GameController.Instance.GoHomeYoureDrunk();
     }
-
-    private static Dictionary<string, int> qa;
 
     public void OnTap()
     {

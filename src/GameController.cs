@@ -209,26 +209,26 @@ public class GameController : SerializableSingleton<GameController>, IStateSeria
         bool bonusLevel = cMod == 1;
         // On a bonus level the first target count grows slowly and is capped at 9. For example
         // level 4 gives ceil(4/3)+2 = 4. Otherwise it is five per level, so level 2 gives 10.
-        int c = bonusLevel ? Mathf.Clamp(Mathf.CeilToInt(levelNr / 3f) + 2, 0, 9) : (levelNr * 5);
+        int firstCount = bonusLevel ? Mathf.Clamp(Mathf.CeilToInt(levelNr / 3f) + 2, 0, 9) : (levelNr * 5);
 
         // Example: level 2 (cMod 2) gives 16+2*4 = 24 for mission 1 and 24+2*4 = 32 for mission 2.
         // Level 3 (cMod 0) gives 16+9 = 25 and 24+18 = 42.
-        int mod = 16 + levelNr * (cMod == 2 || bonusLevel ? 4 : 3);
-        int mod2 = 24 + levelNr * (cMod != 2 ? 6 : 4);
+        int secondCount = 16 + levelNr * (cMod == 2 || bonusLevel ? 4 : 3);
+        int thirdCount = 24 + levelNr * (cMod != 2 ? 6 : 4);
 
         // Level names other than SciFi and Horror leave the slots untouched.
         switch (levelName)
         {
             case LoadingMenu.LevelNames.SciFi:
-                missions[0] = new Mission(bonusLevel ? HitObjectEnum.ROLL : HitObjectEnum.TROOPER, c);
-                missions[1] = new Mission(HitObjectEnum.BOK, mod);
-                missions[2] = new Mission(HitObjectEnum.ALIENCHK, mod2);
+                missions[0] = new Mission(bonusLevel ? HitObjectEnum.ROLL : HitObjectEnum.TROOPER, firstCount);
+                missions[1] = new Mission(HitObjectEnum.BOK, secondCount);
+                missions[2] = new Mission(HitObjectEnum.ALIENCHK, thirdCount);
                 break;
 
             case LoadingMenu.LevelNames.Horror:
-                missions[0] = new Mission(bonusLevel ? HitObjectEnum.BOTTLE : HitObjectEnum.VAMPIRE, c);
-                missions[1] = new Mission(HitObjectEnum.GHOST, mod);
-                missions[2] = new Mission(HitObjectEnum.ZOMBIE, mod2);
+                missions[0] = new Mission(bonusLevel ? HitObjectEnum.BOTTLE : HitObjectEnum.VAMPIRE, firstCount);
+                missions[1] = new Mission(HitObjectEnum.GHOST, secondCount);
+                missions[2] = new Mission(HitObjectEnum.ZOMBIE, thirdCount);
                 break;
         }
     }

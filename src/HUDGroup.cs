@@ -2,9 +2,6 @@ using UnityEngine;
 
 public class HUDGroup:MonoBehaviour
 {
-	public HUDGroup ()
-	{
-	}
 	public void Start()
 	{
 		// Zeroing the group's own offset makes its children lay out from the parent's origin.

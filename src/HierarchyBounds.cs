@@ -29,9 +29,9 @@ public class HierarchyBounds : MonoBehaviour
 		AddChildrenToBounds(transform);
 	}
 
-	void AddChildrenToBounds(Transform child)
+	void AddChildrenToBounds(Transform parent)
 	{
-		foreach (Transform t in child)
+		foreach (Transform t in parent)
 		{
 			if (t.GetComponent<Renderer>())
 			{

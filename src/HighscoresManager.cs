@@ -64,7 +64,7 @@ public class HighscoresManager : SingletonSolid<HighscoresManager>
 
         // The upload flag is re-read on every awake, so a failed upload is retried through
         // CheckForScoreUpdate.
-        _hsUploaded = PlayerPrefs.GetInt("PlayerHighscoreFlag", 0) == 1 ? true : false;
+        _hsUploaded = PlayerPrefs.GetInt("PlayerHighscoreFlag", 0) == 1;
     }
 
     public void GetHighscores(int number = 25)

@@ -263,8 +263,7 @@ public class LoadingMenu : MonoBehaviour
 		// Random.Range with ints excludes the max, so this picks Tip_1 to Tip_5.
 		string tipSentence = "Tip_" + UnityEngine.Random.Range(1, 6).ToString();
 
-		UILabel tmpLabel = TipTrans.gameObject.GetComponent<UILabel>();
-		tmpLabel.text = string.Format("{0}: {1}", Singleton<LangController>.Instance.Get("Tip"), Singleton<LangController>.Instance.Get(tipSentence));
+		TipTrans.GetComponent<UILabel>().text = string.Format("{0}: {1}", Singleton<LangController>.Instance.Get("Tip"), Singleton<LangController>.Instance.Get(tipSentence));
 	}
 
 	IEnumerator Enable()

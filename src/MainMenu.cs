@@ -75,7 +75,7 @@ public class MainMenu : MonoBehaviour
 		}
 	}
 
-	IEnumerator SwitchToOtheMenuCourutine(SubPages menuIndex)
+	IEnumerator SwitchToOtheMenuCourutine(SubPages page)
 	{
         if (Singleton<AdsManager>.Instance.TryShowAdd(true))
         {
@@ -85,12 +85,12 @@ public class MainMenu : MonoBehaviour
             }
         }
 
-		if (menuIndex == SubPages.Leaderboards)
+		if (page == SubPages.Leaderboards)
 		{
 			gameObject.SetActive(false);
 			LeaderboardsObject.SetActive(true);
 		}
-		else if (menuIndex == SubPages.NewGame)
+		else if (page == SubPages.NewGame)
 		{
 			gameObject.SetActive(false);
 			LevelSelectObject.SetActive(true);
@@ -193,7 +193,7 @@ public class MainMenu : MonoBehaviour
 		}
         string link = AdsManager.GetStoreLink("com.obvodor.crazy_chicken");
 
-        AnalyticsResult ar = Analytics.CustomEvent("menuAdClick", new Dictionary<string, object>
+        Analytics.CustomEvent("menuAdClick", new Dictionary<string, object>
         {
             { "link", link }
         });
@@ -562,8 +562,7 @@ public class MainMenu : MonoBehaviour
 		_canClick = false;
 
 		SavePopUp.SetActive(true);
-		TweenScale tSc = SavePopUp.GetComponentInChildren<TweenScale>();
-		tSc.PlayForward();
+		SavePopUp.GetComponentInChildren<TweenScale>().PlayForward();
 		Singleton<AudioController>.Instance.PlayPopupShow();
 
 		YesButton.gameObject.transform.localScale = Vector3.one;
@@ -582,8 +581,7 @@ public class MainMenu : MonoBehaviour
 
 		float timer = 0;
 
-		TweenScale tSc = SavePopUp.GetComponentInChildren<TweenScale>();
-		tSc.PlayReverse();
+		SavePopUp.GetComponentInChildren<TweenScale>().PlayReverse();
 
 		while (true)
 		{

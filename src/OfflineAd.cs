@@ -15,7 +15,7 @@ public class OfflineAd : MonoBehaviour
     public UI2DSprite AdPlace;
 
     private string _adurl;
-    private TextAsset _urlBytes;
+    private TextAsset _imageAsset;
     private Action<ShowResult> _resultCallback;
 
     public void OnEnable()
@@ -26,7 +26,7 @@ public class OfflineAd : MonoBehaviour
     }
 
     /// <summary>
-    /// A missing resource makes _urlBytes null, so the catch reports Failed and hides the panel
+    /// A missing resource makes _imageAsset null, so the catch reports Failed and hides the panel
     /// instead of showing an empty ad.
     /// </summary>
     public void ShowAdd(string zoneId, string resourceName, string bundleid = null, float timebeforeclose = -1f, Action<ShowResult> resultCallback = null)
@@ -39,12 +39,12 @@ public class OfflineAd : MonoBehaviour
 
         try
         {
-            _urlBytes = Resources.Load<TextAsset>(string.Concat("Ads/", resourceName));
+            _imageAsset = Resources.Load<TextAsset>(string.Concat("Ads/", resourceName));
 
             // LoadImage replaces the 2x2 placeholder size with the image's real size, so the Rect
             // below covers the whole picture.
             Texture2D texture = new Texture2D(2, 2, TextureFormat.RGB24, false);
-            texture.LoadImage(_urlBytes.bytes);
+            texture.LoadImage(_imageAsset.bytes);
 
             AdPlace.sprite2D = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), Vector2.zero);
 
@@ -100,19 +100,19 @@ public class OfflineAd : MonoBehaviour
         }
         AdPlace.sprite2D = null;
 
-        if (_urlBytes != null)
+        if (_imageAsset != null)
         {
-            Resources.UnloadAsset(_urlBytes);
+            Resources.UnloadAsset(_imageAsset);
         }
 
-        _urlBytes = null;
+        _imageAsset = null;
     }
 
     public void AddClicked()
     {
         if (!string.IsNullOrEmpty(_adurl))
         {
-            var res = Analytics.CustomEvent("offlineAdClick", new Dictionary<string, object>()
+            Analytics.CustomEvent("offlineAdClick", new Dictionary<string, object>()
             {
                 { "link", _adurl }
             });
@@ -122,7 +122,7 @@ public class OfflineAd : MonoBehaviour
 
     public void Close()
     {
-        gameObject.gameObject.SetActive(false);
+        gameObject.SetActive(false);
 
         if(_resultCallback != null)
         {

@@ -147,31 +147,31 @@ public class ProgressSaveLoad : SingletonSolid<ProgressSaveLoad>
     private void SerializeToFile()
     {
         var persistantPath = SaveFilePath;
-        var saveFilePath = persistantPath;
+        var writePath = persistantPath;
 
         // With an old file present, the new data is written to a temp file first, so a failed
         // write keeps the old save.
         if(File.Exists(persistantPath))
         {
-            saveFilePath = Path.Combine(Application.persistentDataPath, FileName + ".temp");
+            writePath = Path.Combine(Application.persistentDataPath, FileName + ".temp");
         }
 
         Stream stream = null;
 
         try
         {
-            stream = File.Open(saveFilePath, FileMode.Create);
+            stream = File.Open(writePath, FileMode.Create);
             BinaryFormatter bformatter = new BinaryFormatter();
             bformatter.Serialize(stream, Data);
             stream.Close();
             stream = null;
 
-            if(saveFilePath != persistantPath)
+            if(writePath != persistantPath)
             {
                 // The old file is deleted before Move because File.Move won't overwrite an
                 // existing file.
                 File.Delete(persistantPath);
-                File.Move(saveFilePath, persistantPath);
+                File.Move(writePath, persistantPath);
             }
 
             _isLoaded = true;
@@ -190,9 +190,9 @@ public class ProgressSaveLoad : SingletonSolid<ProgressSaveLoad>
 
             // Removes a leftover temp file after a failure, and after success once it has been
             // moved.
-            if(saveFilePath != persistantPath && File.Exists(saveFilePath))
+            if(writePath != persistantPath && File.Exists(writePath))
             {
-                File.Delete(saveFilePath);
+                File.Delete(writePath);
             }
         }
     }
@@ -200,13 +200,13 @@ public class ProgressSaveLoad : SingletonSolid<ProgressSaveLoad>
     public bool Load()
     {
         Stream stream = null;
-        var persistentDataPath = SaveFilePath;
+        var saveFilePath = SaveFilePath;
 
-        if (File.Exists(persistentDataPath))
+        if (File.Exists(saveFilePath))
         {
             try
             {
-                stream = File.Open(persistentDataPath, FileMode.Open);
+                stream = File.Open(saveFilePath, FileMode.Open);
                 BinaryFormatter bformatter = new BinaryFormatter();
                 // The binder limits what gets deserialized to the types IsAllowed accepts.
                 bformatter.Binder = new SaveDataBinder();
@@ -228,9 +228,9 @@ public class ProgressSaveLoad : SingletonSolid<ProgressSaveLoad>
                     stream.Close();
                 }
 
-                if (File.Exists(persistentDataPath))
+                if (File.Exists(saveFilePath))
                 {
-                    File.Delete(persistentDataPath);
+                    File.Delete(saveFilePath);
                 }
 
                 IsSaved = false;

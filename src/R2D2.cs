@@ -12,16 +12,14 @@ public class R2D2 : BaseSlot {
     /// magnet back up.
     /// </summary>
     public void Hit() {
-        ShootableObject me = GetComponent<ShootableObject>();
-        if (!me.Invincible) {
+        if (!GetComponent<ShootableObject>().Invincible) {
             Singleton<AchievementsController>.Instance.HandleR2D2();
             magnet.SendMessage("HideMagnet");
         }
     }
 
     public void GrabbedByMagnet() {
-        Animator myAnimator = GetComponent<Animator>();
-        myAnimator.SetBool("rise", true);
+        GetComponent<Animator>().SetBool("rise", true);
     }
 
     protected override void ApplySlotAction() {

@@ -56,8 +56,8 @@ public class ShootableObject : MonoBehaviour {
         }
     }
 
-    public void AnimatorPause(bool flag) {
-        animator.speed = (flag? 0 : 1);
+    public void AnimatorPause(bool paused) {
+        animator.speed = (paused? 0 : 1);
         if(Singleton<GameController>.Instance.IsTutorial) {
             gameObject.SetActive(false);
         }

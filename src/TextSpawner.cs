@@ -55,19 +55,19 @@ public class TextSpawner : SpawnerBase
 		base.Reset(obj);
        
         TextMesh spMesh = obj.GetComponent<TextMesh>();
-        TextMesh oMesh = spawnObject.GetComponent<TextMesh>();
+        TextMesh templateMesh = spawnObject.GetComponent<TextMesh>();
         if (spMesh!=null)
-            spMesh.color = oMesh.color;
+            spMesh.color = templateMesh.color;
 
         TextSpawn spawnScript = obj.GetComponent<TextSpawn>();
-        TextSpawn myScript = spawnObject.GetComponent<TextSpawn>();
+        TextSpawn templateScript = spawnObject.GetComponent<TextSpawn>();
         if (spawnScript != null)
         {
             // Copies the template's public settings back. The private elapsedTime is not among
             // them, so Reset() clears it.
             foreach (FieldInfo field in textSpawnFields)
             {
-                field.SetValue(spawnScript,field.GetValue(myScript));
+                field.SetValue(spawnScript,field.GetValue(templateScript));
             }
 
             spawnScript.Reset();

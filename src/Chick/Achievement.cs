@@ -117,7 +117,7 @@ namespace Chick
         public void GooglePlayProgress()
         {
             if(!Incremental || !UserController.Instance.IsUserActive) return;
-            var ach = PlayGamesPlatform.Instance.GetAchievement(ID);
+            PlayGamesPlatform.Instance.GetAchievement(ID);
             // Uploaded follows the callback, so a failed send stays pending for the next pass.
             PlayGamesPlatform.Instance.SetStepsAtLeast(ID, Progress, (bool success) =>
             {
@@ -136,7 +136,7 @@ namespace Chick
         {
             // Keys derive from Name, so two entries with the same Name share saved state.
             PlayerPrefs.SetInt(Name + "progress", Progress);
-            PlayerPrefs.SetInt(Name + "uploaded", Uploaded == true ? 1 : 0);
+            PlayerPrefs.SetInt(Name + "uploaded", Uploaded ? 1 : 0);
         }
 
         public void GetID()
@@ -148,7 +148,7 @@ namespace Chick
         public void Load()
         {
             Progress = PlayerPrefs.GetInt(Name + "progress", 0);
-            Uploaded = PlayerPrefs.GetInt(Name + "uploaded", 0) > 0 ? true : false;
+            Uploaded = PlayerPrefs.GetInt(Name + "uploaded", 0) > 0;
             if (Progress >= Goal) Unlocked = true;
         }
     }

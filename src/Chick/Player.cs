@@ -403,9 +403,7 @@ public class Player : SerializableSingleton<Player>, IStateSerializable
             if (!ScoreCalculated && Singleton<GameController>.Instance.End)
             {
                 int[] stars;
-                var finalPoints = Singleton<GameController>.Instance.CalucualteFinalScore(out stars);
-
-                data._scoreBonus = finalPoints;
+                data._scoreBonus = Singleton<GameController>.Instance.CalucualteFinalScore(out stars);
             }
 
             data._magazine = this.Magazine;
