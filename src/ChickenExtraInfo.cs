@@ -1,7 +1,5 @@
 using UnityEngine;
 
-public delegate void SROptionsPropertyChanged(object sender, string propertyName);
-
 [System.Flags]
 public enum ChickenExtraInfo {
 	RANDOM_SPEED = 0x01,
