@@ -117,7 +117,6 @@ namespace Chick
         public void GooglePlayProgress()
         {
             if(!Incremental || !UserController.Instance.IsUserActive) return;
-            PlayGamesPlatform.Instance.GetAchievement(ID);
             // Uploaded follows the callback, so a failed send stays pending for the next pass.
             PlayGamesPlatform.Instance.SetStepsAtLeast(ID, Progress, (bool success) =>
             {
